@@ -1949,11 +1949,12 @@ namespace MegamicrosACQ256
 			Principale.enabled = new bool[12];
 			Principale.a_ecrire = new uint[8];
 			// Unmanaged allocations made once for the process and never freed here. The sizes are
-			// in bytes: 32 bytes hold 8 pointers or uints in a 32-bit process.
+			// in bytes: 32 bytes hold 8 uints, and 8 pointers take 8 times the pointer size of the
+			// process.
 			Principale.transf_arret = (bool*)Module1.fa(8u);
 			Principale.pos_compteur = (uint*)Module1.fa(32u);
-			Principale.transfert = (libusb_transfer**)Module1.fa(32u);
-			Principale.buffers = (sbyte**)Module1.fa(32u);
+			Principale.transfert = (libusb_transfer**)Module1.fa((uint)(8 * sizeof(IntPtr)));
+			Principale.buffers = (sbyte**)Module1.fa((uint)(8 * sizeof(IntPtr)));
 		}
 
 		private Container components;
