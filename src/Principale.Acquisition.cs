@@ -32,6 +32,8 @@ namespace MegamicrosACQ256
 			this.creation_cases_VA();
 			this.init_colorbar();
 			Principale.txtBox_Info = this.textBox_Info;
+			// libusb's timeout in ms: at the slowest rate, 2 000 Hz, the 8 transfers of 256 samples
+			// in flight take 1.02 s to fill.
 			Principale.TimeOut = 2000;
 			// Until the box has answered, only Init can be used, as after a failed Init.
 			for (int num = 0; num < 12; num++)
