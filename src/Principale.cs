@@ -85,14 +85,24 @@ namespace MegamicrosACQ256
 			}
 			this.initialisation_FX3 = false;
 			this.handle = null;
-			// Only a non-null handle sets initialisation_FX3. Callers test that flag rather than
-			// the return value.
+			// Only a non-null handle whose interface is claimed sets initialisation_FX3. Callers
+			// test that flag rather than the return value.
 			num = Module1.libusb_init(0);
 			Module1.libusb_set_debug(null, 3);
 			this.handle = Module1.libusb_open_device_with_vid_pid(null, 65063, 44033);
 			if (this.handle != null)
 			{
 				num = Module1.libusb_claim_interface(this.handle, 0);
+				// A refused claim (the interface held by another process, for one) leaves no
+				// usable link: the handle is closed again.
+				if (num != 0)
+				{
+					Principale.call_verb(string.Format("Liaison USB refusée (erreur {0:G}) !\r\n", num), 1);
+					Module1.libusb_close(this.handle);
+					this.handle = null;
+					GC.KeepAlive(this);
+					return -1;
+				}
 				Principale.call_verb("Liaison USB activée !\r\n", 0);
 				this.initialisation_FX3 = true;
 				GC.KeepAlive(this);

@@ -11,11 +11,17 @@
  * amplitude 1000 * (k + 1). The counter and status stay integers in Float mode. The stand-in
  * has no trigger inputs: a trigger start or stop fires at once. Transfers are handled and their
  * callbacks called in libusb_handle_events_timeout, on the caller's thread.
+ *
+ * Each open gives a handle of its own. Interface 0 is held by one handle at a time, across
+ * processes too, through a lock on /tmp/boitier-usb.verrou: a claim while another handle holds
+ * it is refused (busy), and a bulk transfer claims it first, as the kernel does.
  */
+#include <fcntl.h>
 #include <math.h>
 #include <stdint.h>
 #include <stdlib.h>
 #include <string.h>
+#include <sys/file.h>
 #include <sys/time.h>
 #include <time.h>
 #include <unistd.h>
@@ -39,16 +45,17 @@ struct libusb_transfer {
 	int num_iso_packets;
 };
 
-typedef struct libusb_device_handle { int ouvert; } libusb_device_handle;
+/* verrou: the lock file's descriptor while this handle holds interface 0, else -1. */
+typedef struct libusb_device_handle { int verrou; } libusb_device_handle;
 
 enum { COMPLETED = 0, TIMED_OUT = 2, CANCELLED = 3 };
-enum { ERROR_INVALID_PARAM = -2, ERROR_NOT_FOUND = -5, ERROR_PIPE = -9 };
+enum { ERROR_INVALID_PARAM = -2, ERROR_NOT_FOUND = -5, ERROR_BUSY = -6, ERROR_PIPE = -9 };
 /* FINI: the box has stopped sending; every transfer then comes back with what it holds. */
 enum { REPOS, MARCHE, FINI };
 
 #define EN_VOL 64
 
-static libusb_device_handle boitier;
+static int contexte;
 static int etat = REPOS;
 static unsigned frequence = 50000;
 static uint32_t count;
@@ -73,7 +80,7 @@ static double maintenant(void)
 int libusb_init(void **ctx)
 {
 	if (ctx)
-		*ctx = &boitier;
+		*ctx = &contexte;
 	return 0;
 }
 
@@ -90,21 +97,47 @@ libusb_device_handle *libusb_open_device_with_vid_pid(void *ctx, uint16_t vendor
 		sinus[i] = sin(2 * M_PI * i / 64);
 	for (int i = 0; i < 256; i++)
 		amplitudes[i] = sqrt(2.0) * pow(10.0, (10 + (i * 37) % 101) / 20.0);
-	boitier.ouvert = 1;
-	return &boitier;
+	libusb_device_handle *h = malloc(sizeof *h);
+	h->verrou = -1;
+	return h;
 }
 
-int libusb_claim_interface(libusb_device_handle *h, int n) { return h == &boitier && n == 0 ? 0 : ERROR_NOT_FOUND; }
+int libusb_claim_interface(libusb_device_handle *h, int n)
+{
+	if (n != 0)
+		return ERROR_NOT_FOUND;
+	if (h->verrou >= 0)
+		return 0;
+	int fd = open("/tmp/boitier-usb.verrou", O_RDWR | O_CREAT, 0666);
+	if (fd < 0 || flock(fd, LOCK_EX | LOCK_NB) != 0) {
+		if (fd >= 0)
+			close(fd);
+		return ERROR_BUSY;
+	}
+	h->verrou = fd;
+	return 0;
+}
 
-int libusb_release_interface(libusb_device_handle *h, int n) { return h == &boitier && n == 0 ? 0 : ERROR_NOT_FOUND; }
+int libusb_release_interface(libusb_device_handle *h, int n)
+{
+	if (n != 0 || h->verrou < 0)
+		return ERROR_NOT_FOUND;
+	close(h->verrou);
+	h->verrou = -1;
+	return 0;
+}
 
-void libusb_close(libusb_device_handle *h) { h->ouvert = 0; }
+void libusb_close(libusb_device_handle *h)
+{
+	libusb_release_interface(h, 0);
+	free(h);
+}
 
 int libusb_control_transfer(libusb_device_handle *h, uint8_t type, uint8_t request, uint16_t value, uint16_t index,
 			    unsigned char *data, uint16_t length, unsigned int timeout)
 {
 	(void)value; (void)index; (void)timeout;
-	if (h != &boitier || !h->ouvert || type != 0x40)
+	if (!h || type != 0x40)
 		return ERROR_INVALID_PARAM;
 	if (request == 0xC0 || request == 0xC4) {
 		if (etat == MARCHE)
@@ -161,6 +194,8 @@ int libusb_submit_transfer(struct libusb_transfer *t)
 {
 	if (nb_attente == EN_VOL || t->endpoint != 0x81)
 		return ERROR_INVALID_PARAM;
+	if (libusb_claim_interface(t->dev_handle, 0) != 0)
+		return ERROR_BUSY;
 	t->actual_length = 0;
 	file_attente[nb_attente].t = t;
 	file_attente[nb_attente].soumis = maintenant();
