@@ -1,12 +1,11 @@
 using System;
 using System.Runtime.InteropServices;
-using System.Threading;
 
 namespace MegamicrosACQ256
 {
 	/// <summary>
 	/// The program's native layer: libusb-1.0 with its own C signatures, the C runtime's file
-	/// calls for the recording, and the small helpers of the static constructor.
+	/// calls for the recording, and the allocator of the static constructor.
 	/// </summary>
 	public static class Module1
 	{
@@ -69,11 +68,6 @@ namespace MegamicrosACQ256
 
 		[DllImport("msvcrt", CallingConvention = CallingConvention.Cdecl)]
 		public unsafe static extern int fclose(_iobuf* stream);
-
-		public static void Sleep(uint milliseconds)
-		{
-			Thread.Sleep((int)milliseconds);
-		}
 
 		/// <summary>
 		/// Unmanaged memory of the given size in bytes, zeroed, kept for the life of the process.

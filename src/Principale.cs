@@ -4,6 +4,7 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.ExceptionServices;
 using System.Runtime.InteropServices;
+using System.Threading;
 using System.Windows.Forms;
 
 namespace MegamicrosACQ256
@@ -788,15 +789,15 @@ namespace MegamicrosACQ256
 				}
 				else
 				{
-					Module1.Sleep((uint)num);
+					Thread.Sleep(num);
 					this.button_Reset_PH_Click(this, null);
-					Module1.Sleep((uint)num);
+					Thread.Sleep(num);
 					this.button_Reset_Micros_Click(this, null);
-					Module1.Sleep((uint)num);
+					Thread.Sleep(num);
 					this.button_Reset_PH_Click(this, null);
-					Module1.Sleep((uint)num);
+					Thread.Sleep(num);
 					this.button_Reset_FX3_Click(this, null);
-					Module1.Sleep((uint)num);
+					Thread.Sleep(num);
 					// test_init is raised only for the duration of test_boitier and is lowered on
 					// both outcomes.
 					Principale.test_init = true;
@@ -1769,7 +1770,7 @@ namespace MegamicrosACQ256
 			{
 				Principale.call_verb("\r\nStopped\r\n", 0);
 			}
-			Module1.Sleep(1u);
+			Thread.Sleep(1);
 			GC.KeepAlive(this);
 		}
 
