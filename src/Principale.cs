@@ -39,16 +39,10 @@ namespace MegamicrosACQ256
 		/// </summary>
 		public unsafe static int write_command(libusb_device_handle* udh, int request, byte* data, int length)
 		{
-			int result;
-			int num = 0;
-			int num2 = 0;
-			int num3 = 64;
 			// Request type 64 (0x40) is a host-to-device vendor control transfer addressed to the
 			// device. wValue and wIndex are both 0. The return value is the byte count sent, or a
 			// negative libusb error code.
-			num2 = Module1.libusb_control_transfer(udh, (byte)num3, (byte)request, (ushort)num, (ushort)num2, data, (ushort)length, (uint)Principale.TimeOut);
-			result = num2;
-			return result;
+			return Module1.libusb_control_transfer(udh, 64, (byte)request, 0, 0, data, (ushort)length, (uint)Principale.TimeOut);
 		}
 
 		public static void call_verb(string verbose, int flag)
@@ -56,8 +50,7 @@ namespace MegamicrosACQ256
 			// Turns off WinForms' cross-thread checks for the whole process, so this can be called
 			// from worker threads. The info box is appended to directly, without marshalling.
 			Control.CheckForIllegalCrossThreadCalls = false;
-			int num = flag;
-			switch (num)
+			switch (flag)
 			{
 			case 0:
 				Principale.txtBox_Info.AppendText(verbose);
@@ -120,13 +113,11 @@ namespace MegamicrosACQ256
 
 		public unsafe int commande(int nb_arg)
 		{
-			int result;
 			// Request code is 176 plus the argument count, so each argument count maps to its own
 			// request. The payload is the opcode byte in buf[0] followed by nb_arg argument bytes,
 			// so length is nb_arg+1.
-			int request = checked((int)((byte)nb_arg) + 176);
-			result = Principale.write_command(this.handle, request, this.buf, checked(nb_arg + 1));
-			return result;
+			int request = (byte)nb_arg + 176;
+			return Principale.write_command(this.handle, request, this.buf, checked(nb_arg + 1));
 		}
 
 		public void creation_cases()
@@ -550,7 +541,7 @@ namespace MegamicrosACQ256
 				this.duree = (float)decimal.ToDouble(d);
 				// Sample count is duration times rate, computed as (duree*10*frequence)/10 and
 				// truncated. Example: 5.0 s at 50 000 Hz gives 2 500 000 samples.
-				this.count = (uint)((ulong)((double)this.duree * 10.0 * (double)this.frequence) / 10UL);
+				this.count = (uint)((ulong)(this.duree * 10.0 * this.frequence) / 10UL);
 				if (!this.checkBox_Definie.Checked)
 				{
 					this.count = 0U;
@@ -1830,7 +1821,7 @@ namespace MegamicrosACQ256
 			int request = 192;
 			checked
 			{
-				int num = Principale.write_command(this.handle, request, this.buf, 0);
+				Principale.write_command(this.handle, request, this.buf, 0);
 				if (Principale.test)
 				{
 					Principale.call_verb("Reset FX3\r\n", 0);
@@ -1852,7 +1843,7 @@ namespace MegamicrosACQ256
 			int request = 196;
 			checked
 			{
-				int num = Principale.write_command(this.handle, request, this.buf, 0);
+				Principale.write_command(this.handle, request, this.buf, 0);
 				if (Principale.test)
 				{
 					Principale.call_verb("Reset Pseudo Hard (C4)\r\n", 0);
@@ -1901,10 +1892,8 @@ namespace MegamicrosACQ256
 			*this.buf = 7;
 			if (Principale.test)
 			{
-				decimal d = this.numericUpDown_Delay.Value;
-				*(this.buf + 1) = (byte)decimal.ToDouble(d);
-				decimal d2 = this.numericUpDown_Delay.Value;
-				Principale.call_verb(string.Format("N_DELAY : {0:G}  \r\n", d2), 0);
+				*(this.buf + 1) = (byte)decimal.ToDouble(this.numericUpDown_Delay.Value);
+				Principale.call_verb(string.Format("N_DELAY : {0:G}  \r\n", this.numericUpDown_Delay.Value), 0);
 			}
 			else
 			{
