@@ -116,7 +116,7 @@ namespace MegamicrosACQ256.Tests
 				Fenetre.Init(f, 0);
 				Fenetre.Clic(Fenetre.Champ<CheckBox>(f, "checkBox_Definie"));
 				Fenetre.Clic(f.paq_T);
-				Fenetre.CliquerApres(f, "button_Stop", 300);
+				Fenetre.CliquerApres(f, "button_Stop", 1000);
 				Stopwatch chrono = Stopwatch.StartNew();
 				Fenetre.Clic(f, "button_Start");
 				Assert.InRange(chrono.ElapsedMilliseconds, 250L, 5000L);
