@@ -230,133 +230,53 @@ namespace MegamicrosACQ256
 			{
 				if (niv)
 				{
-					int num = 0;
-					for (;;)
+					for (int num = 0; num < 32; num++)
 					{
-						int num2 = num;
-						int num3 = 31;
-						if (num2 > num3)
+						for (int num4 = 0; num4 < 8; num4++)
 						{
-							break;
-						}
-						int num4 = 0;
-						for (;;)
-						{
-							int num5 = num4;
-							int num6 = 7;
-							if (num5 > num6)
-							{
-								break;
-							}
 							this.grid[num, num4].Hide();
-							num4++;
 						}
 						this.faisceaux_T[num].Hide();
 						this.num_micros[8].Hide();
-						num++;
 					}
-					int num7 = 0;
-					for (;;)
+					for (int num7 = 0; num7 < 4; num7++)
 					{
-						int num2 = num7;
-						int num3 = 3;
-						if (num2 > num3)
-						{
-							break;
-						}
 						this.bloc_T[num7].Hide();
-						num7++;
 					}
 					this.paq_T.Hide();
-					num = 0;
-					for (;;)
+					for (int num = 0; num < 32; num++)
 					{
-						int num2 = num;
-						int num3 = 31;
-						if (num2 > num3)
+						for (int num4 = 0; num4 < 8; num4++)
 						{
-							break;
-						}
-						int num4 = 0;
-						for (;;)
-						{
-							int num5 = num4;
-							int num6 = 7;
-							if (num5 > num6)
-							{
-								break;
-							}
 							this.grid_n[num, num4].Show();
 							Color backColor = Color.FromName("White");
 							this.grid_n[num, num4].BackColor = backColor;
-							num4++;
 						}
-						num++;
 					}
 					this.panel_dB.Show();
 				}
 				else
 				{
-					int num = 0;
-					for (;;)
+					for (int num = 0; num < 32; num++)
 					{
-						int num2 = num;
-						int num3 = 31;
-						if (num2 > num3)
+						for (int num4 = 0; num4 < 8; num4++)
 						{
-							break;
-						}
-						int num4 = 0;
-						for (;;)
-						{
-							int num5 = num4;
-							int num6 = 7;
-							if (num5 > num6)
-							{
-								break;
-							}
 							this.grid[num, num4].Show();
-							num4++;
 						}
 						this.faisceaux_T[num].Show();
 						this.num_micros[8].Show();
-						num++;
 					}
-					int num8 = 0;
-					for (;;)
+					for (int num8 = 0; num8 < 4; num8++)
 					{
-						int num2 = num8;
-						int num3 = 3;
-						if (num2 > num3)
-						{
-							break;
-						}
 						this.bloc_T[num8].Show();
-						num8++;
 					}
 					this.paq_T.Show();
-					num = 0;
-					for (;;)
+					for (int num = 0; num < 32; num++)
 					{
-						int num2 = num;
-						int num3 = 31;
-						if (num2 > num3)
+						for (int num4 = 0; num4 < 8; num4++)
 						{
-							break;
-						}
-						int num4 = 0;
-						for (;;)
-						{
-							int num5 = num4;
-							int num6 = 7;
-							if (num5 > num6)
-							{
-								break;
-							}
 							this.grid_n[num, num4].Hide();
-							num4++;
 						}
-						num++;
 					}
 					this.panel_dB.Hide();
 					this.progressBar_Progress.Value = 0;
@@ -562,160 +482,61 @@ namespace MegamicrosACQ256
 		{
 			checked
 			{
-				Bitmap bitmap = null;
-				Color color = ColorTranslator.FromOle(0);
-				bitmap = null;
-				int num = 0;
-				for (;;)
+				for (int num = 0; num < 128; num++)
 				{
-					int num2 = num;
-					int num3 = 128 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					// Builds a 128-step jet colour scale. Every channel starts at 0, and the ramps
 					// below add or subtract 8 per step on top of that.
 					this.R_jet[num] = 0;
 					this.V_jet[num] = 0;
 					this.B_jet[num] = 0;
-					num++;
 				}
-				num = 47;
-				for (;;)
+				for (int num = 47; num < 78; num++)
 				{
-					int num2 = num;
-					int num3 = 78 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.R_jet[num] = this.R_jet[num - 1] + 8;
-					num++;
 				}
-				num = 78;
-				for (;;)
+				for (int num = 78; num < 111; num++)
 				{
-					int num2 = num;
-					int num3 = 111 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.R_jet[num] = 255;
-					num++;
 				}
-				num = 111;
-				for (;;)
+				for (int num = 111; num < 128; num++)
 				{
-					int num2 = num;
-					int num3 = 128 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.R_jet[num] = this.R_jet[num - 1] - 8;
-					num++;
 				}
-				num = 15;
-				for (;;)
+				for (int num = 15; num < 46; num++)
 				{
-					int num2 = num;
-					int num3 = 46 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.V_jet[num] = this.V_jet[num - 1] + 8;
-					num++;
 				}
-				num = 46;
-				for (;;)
+				for (int num = 46; num < 79; num++)
 				{
-					int num2 = num;
-					int num3 = 79 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.V_jet[num] = 255;
-					num++;
 				}
-				num = 79;
-				for (;;)
+				for (int num = 79; num < 110; num++)
 				{
-					int num2 = num;
-					int num3 = 110 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.V_jet[num] = this.V_jet[num - 1] - 8;
-					num++;
 				}
-				num = 0;
-				for (;;)
+				for (int num = 0; num < 15; num++)
 				{
-					int num2 = num;
-					int num3 = 15 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					// Blue starts at 143 and rises by 8, reaching 255 at index 14.
 					this.B_jet[num] = num * 8 + 143;
-					num++;
 				}
-				num = 15;
-				for (;;)
+				for (int num = 15; num < 47; num++)
 				{
-					int num2 = num;
-					int num3 = 47 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.B_jet[num] = 255;
-					num++;
 				}
-				num = 47;
-				for (;;)
+				for (int num = 47; num < 78; num++)
 				{
-					int num2 = num;
-					int num3 = 78 - 1;
-					if (num2 > num3)
-					{
-						break;
-					}
 					this.B_jet[num] = this.B_jet[num - 1] - 8;
-					num++;
 				}
-				bitmap = new Bitmap(this.pictureBox_ColorBar.Width, this.pictureBox_ColorBar.Height);
-				num = 0;
-				for (;;)
+				Bitmap bitmap = new Bitmap(this.pictureBox_ColorBar.Width, this.pictureBox_ColorBar.Height);
+				for (int num = 0; num < 128; num++)
 				{
-					int num2 = num;
-					int num3 = 128 - 1;
-					if (num2 > num3)
+					Color color = Color.FromArgb(255, this.R_jet[num], this.V_jet[num], this.B_jet[num]);
+					for (int num4 = 0; num4 < this.pictureBox_ColorBar.Width; num4++)
 					{
-						break;
-					}
-					color = Color.FromArgb(255, this.R_jet[num], this.V_jet[num], this.B_jet[num]);
-					int num4 = 0;
-					for (;;)
-					{
-						int num5 = num4;
-						int width = this.pictureBox_ColorBar.Width;
-						if (num5 >= width)
-						{
-							break;
-						}
 						// Row 127-num puts index 0 at the bottom of the bar, which fits the 128 px
 						// height.
 						bitmap.SetPixel(num4, 127 - num, color);
-						num4++;
 					}
-					num++;
 				}
 				this.pictureBox_ColorBar.Image = bitmap;
 				this.pictureBox_ColorBar.Refresh();
@@ -830,15 +651,8 @@ namespace MegamicrosACQ256
 				int num4 = 24;
 				int num5 = 70;
 				int num6 = 30;
-				int num7 = 0;
-				for (;;)
+				for (int num7 = 0; num7 < 4; num7++)
 				{
-					int num8 = num7;
-					int num9 = 4 - 1;
-					if (num8 > num9)
-					{
-						break;
-					}
 					this.grid_VA[num7] = new CheckBox();
 					// The analog channel boxes sit on a 2 by 2 grid: even indices on the left and
 					// odd on the right, with rows 30 px apart.
@@ -850,7 +664,6 @@ namespace MegamicrosACQ256
 					this.grid_VA[num7].Font = new Font("Century Gothic", 10f, FontStyle.Regular, GraphicsUnit.Point, 0);
 					this.grid_VA[num7].Text = string.Format("VA {0:G}", num7);
 					this.groupBox_VA.Controls.Add(this.grid_VA[num7]);
-					num7++;
 				}
 			}
 		}
@@ -1637,19 +1450,11 @@ namespace MegamicrosACQ256
 
 		private void button_Init_Click(object sender, EventArgs e)
 		{
-			int num = 0;
-			for (;;)
+			// Every control is disabled while the device opens, so no command can be issued
+			// halfway through initialisation. On failure only Init is enabled again.
+			for (int num = 0; num < 12; num++)
 			{
-				int num2 = num;
-				// Every control is disabled while the device opens, so no command can be issued
-				// halfway through initialisation. On failure only Init is enabled again.
-				int num3 = checked(12 - 1);
-				if (num2 > num3)
-				{
-					break;
-				}
 				Principale.enabled[num] = false;
-				num = checked(num + 1);
 			}
 			this.enable();
 			checked
@@ -1670,17 +1475,9 @@ namespace MegamicrosACQ256
 					}
 					else
 					{
-						num = 0;
-						for (;;)
+						for (int num = 0; num < 12; num++)
 						{
-							int num2 = num;
-							int num3 = 12 - 1;
-							if (num2 > num3)
-							{
-								break;
-							}
 							Principale.enabled[num] = true;
-							num++;
 						}
 						// After a successful init everything is enabled except the stop controls,
 						// since nothing is running yet.
