@@ -51,7 +51,7 @@ namespace MegamicrosACQ256
 			*this.buf = 1;
 			*(this.buf + 1) = (byte)Principale.FREQ[num];
 			this.retour = (this.commande(1) == 2) ? 0 : -1;
-			this.frequence = 500000f / (float)Principale.FREQ[num];
+			this.frequence = 500000f / Principale.FREQ[num];
 			this.num_freq = num;
 			this.clock_def = (this.retour == 0);
 			// The count is the duration times the rate, so a new rate makes it stale.
@@ -69,7 +69,7 @@ namespace MegamicrosACQ256
 			*this.buf = 1;
 			*(this.buf + 1) = (byte)Principale.FREQ[0];
 			this.commande(1);
-			this.frequence = 500000f / (float)Principale.FREQ[0];
+			this.frequence = 500000f / Principale.FREQ[0];
 			*this.buf = 4;
 			for (int num = 0; num < 4; num++)
 			{
@@ -78,7 +78,7 @@ namespace MegamicrosACQ256
 			this.commande(4);
 			this.envoi_voies(true);
 			this.acquisition(0);
-			if (Principale.erreur_compteur || Principale.err_timeout || Principale.ntr != (ulong)nb_test * 4UL)
+			if (Principale.erreur_compteur || Principale.err_timeout || Principale.ntr != nb_test * 4UL)
 			{
 				return -1;
 			}
@@ -268,7 +268,7 @@ namespace MegamicrosACQ256
 			this.stopped = false;
 			this.num_pkt_aff = 0u;
 			// The levels are painted about ten times a second.
-			this.n_pkt = (uint)Math.Max(1.0, Math.Floor((double)this.frequence / 10.0 / ECH_PAR_TRANSFERT));
+			this.n_pkt = (uint)Math.Max(1.0, Math.Floor(this.frequence / 10.0 / ECH_PAR_TRANSFERT));
 			for (int num = 0; num < 8; num++)
 			{
 				if (Principale.buffers[num] == null)
@@ -423,7 +423,7 @@ namespace MegamicrosACQ256
 			}
 			if (this.file_open)
 			{
-				Principale.ntw += (ulong)Module1.fwrite((void*)ptr, 1, (nuint)octets, Principale.Filep);
+				Principale.ntw += (ulong)Module1.fwrite(ptr, 1, (nuint)octets, Principale.Filep);
 			}
 			if (this.nb_micros > 0 && !Principale.test_init && Principale.num_pkt - this.num_pkt_aff >= this.n_pkt)
 			{
@@ -450,7 +450,7 @@ namespace MegamicrosACQ256
 					double valeur = flottant ? (double)((float*)mots)[pos] : (double)mots[pos];
 					somme += valeur * valeur;
 				}
-				double db = 10.0 * Math.Log10(somme / (double)nb_ech);
+				double db = 10.0 * Math.Log10(somme / nb_ech);
 				int index = (int)(Math.Max(0.0, Math.Min(120.0, db)) * 127.0 / 120.0);
 				int micro = this.num_mic_valid[num];
 				this.grid_n[micro / 8, micro % 8].BackColor = Color.FromArgb(255, this.R_jet[index], this.V_jet[index], this.B_jet[index]);
